@@ -17,11 +17,13 @@ namespace ConsoleApplication1
             dfa.DisplayTable();
 
 
-            // No input ends this loop; it runs until the process is stopped.
+            // The loop runs until the process is stopped or standard input ends.
             while (true)
             {
                 Console.WriteLine("Enter your string here:");
                 string capture = Console.ReadLine();
+                if (capture == null)
+                    break;
 
                 if (dfa.TestString(capture))
                 {

@@ -97,7 +97,7 @@ namespace ConsoleApplication1.Tests
         }
 
         [Fact]
-        public void ProgramAnswersEachTypedString()
+        public void ProgramAnswersEachTypedStringAndEndsWithItsInput()
         {
             string dll = typeof(SyntaxTree).Assembly.Location;
             ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
@@ -108,12 +108,11 @@ namespace ConsoleApplication1.Tests
             using (Process program = Process.Start(start))
             {
                 program.StandardInput.Write("a\n\nb\n\n");
-                program.StandardInput.Flush();
-                List<string> output = new List<string>();
-                string line;
-                while (output.Count(l => l == "Press ENTER...") < 2 && (line = program.StandardOutput.ReadLine()) != null)
-                    output.Add(line);
-                program.Kill();
+                program.StandardInput.Close();
+                List<string> output = program.StandardOutput.ReadToEnd().Split('\n').ToList();
+                program.WaitForExit();
+
+                Assert.Equal(0, program.ExitCode);
 
                 Assert.Equal("2 3 5 6 . 1 ", output.First());
                 Assert.Equal(new[] {
@@ -124,7 +123,9 @@ namespace ConsoleApplication1.Tests
                     "Enter your string here:",
                     "Regular language doesn't contain your string:(",
                     "",
-                    "Press ENTER..." }, output.Skip(output.IndexOf("node: 1 ") + 1));
+                    "Press ENTER...",
+                    "Enter your string here:",
+                    "" }, output.Skip(output.IndexOf("node: 1 ") + 1));
             }
         }
     }
